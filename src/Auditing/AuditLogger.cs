@@ -260,7 +260,7 @@ namespace Auditing
         }
         /// <summary>
         /// Writes only when SupportPhone, lowercased, matches a fixed value; otherwise messages are
-        /// dropped. The log is capped at 1024 KB and overwrites old entries.
+        /// dropped. Outside Mono the log is capped at 1024 KB and overwrites old entries.
         /// </summary>
         internal static void WriteEventLog(String EventMessage)
         {
@@ -269,8 +269,12 @@ namespace Auditing
                 using (EventLog _EventLog = new EventLog(StringTable.GetString43()))
                 {
                     _EventLog.Source = StringTable.GetString68();
-                    _EventLog.MaximumKilobytes = 1024;
-                    _EventLog.ModifyOverflowPolicy(OverflowAction.OverwriteAsNeeded, 0);
+                    // Mono's EventLog supports neither setting.
+                    if (!LicenseStore.IsTypeAvailable())
+                    {
+                        _EventLog.MaximumKilobytes = 1024;
+                        _EventLog.ModifyOverflowPolicy(OverflowAction.OverwriteAsNeeded, 0);
+                    }
                     _EventLog.WriteEntry(EventMessage);
                 }
             }

@@ -293,8 +293,12 @@ namespace Auditing
                 using (EventLog _EventLog = new EventLog(StringTable.GetString43()))
                 {
                     _EventLog.Source = StringTable.GetString44();
-                    _EventLog.MaximumKilobytes = 1024;
-                    _EventLog.ModifyOverflowPolicy(OverflowAction.OverwriteAsNeeded, 0);
+                    // Mono's EventLog supports neither setting.
+                    if (!LicenseStore.IsTypeAvailable())
+                    {
+                        _EventLog.MaximumKilobytes = 1024;
+                        _EventLog.ModifyOverflowPolicy(OverflowAction.OverwriteAsNeeded, 0);
+                    }
                     _EventLog.WriteEntry(EventMessage);
                 }
             }
