@@ -163,8 +163,6 @@ namespace Auditing
                             break;
                         }
                         _FbCommand = new FbCommand(StringTable.GetString55(), connection, _FbTransaction);
-                        // The same parameter objects are added again to the command built below,
-                        // after being attached here.
                         _FbCommand.Parameters.AddRange(_FbParameters);
                         _FbCommand.ExecuteNonQuery();
                         _FbTransaction.Commit();
@@ -187,7 +185,6 @@ namespace Auditing
                     _FbParameter = new FbParameter(StringTable.GetString62(), FbDbType.VarChar);
                     _FbParameter.Value = StringTable.GetString63();
                     _FbCommand.Parameters.Add(_FbParameter);
-                    _FbCommand.Parameters.AddRange(_FbParameters);
                     _FbCommand.ExecuteNonQuery();
                     _FbTransaction.Commit();
                 }
