@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Security.Cryptography;
 using System.Text;
+using System.Threading;
 using FirebirdSql.Data.FirebirdClient;
 using Auditing;
 using Microsoft.Win32;
@@ -86,6 +88,49 @@ namespace POSAPI.Tests
             {
                 byte[] plain = Encoding.Unicode.GetBytes(text);
                 return Convert.ToBase64String(encryptor.TransformFinalBlock(plain, 0, plain.Length));
+            }
+        }
+
+        public List<Object[]> Rows(string sql, params Object[] values)
+        {
+            List<Object[]> rows = new List<Object[]>();
+            using (FbConnection connection = new FbConnection(ConnectionString))
+            {
+                connection.Open();
+                FbCommand command = new FbCommand(sql, connection);
+                for (int i = 0; i < values.Length; i++) { command.Parameters.AddWithValue("@p" + i, values[i]); }
+                using (FbDataReader reader = command.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        Object[] row = new Object[reader.FieldCount];
+                        reader.GetValues(row);
+                        rows.Add(row);
+                    }
+                }
+            }
+            return rows;
+        }
+
+        public void Execute(string sql, params Object[] values)
+        {
+            using (FbConnection connection = new FbConnection(ConnectionString))
+            {
+                connection.Open();
+                FbCommand command = new FbCommand(sql, connection);
+                for (int i = 0; i < values.Length; i++) { command.Parameters.AddWithValue("@p" + i, values[i]); }
+                command.ExecuteNonQuery();
+            }
+        }
+
+        /// <summary>Polls until the condition holds, for at most 20 seconds.</summary>
+        public static void WaitFor(Func<bool> condition)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!condition())
+            {
+                Assert.True(watch.Elapsed < TimeSpan.FromSeconds(20), "timed out");
+                Thread.Sleep(100);
             }
         }
 
