@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Data;
 using System.Diagnostics;
+using System.Globalization;
 using System.ServiceProcess;
 using System.Threading;
 using FirebirdSql.Data.FirebirdClient;
@@ -120,12 +121,12 @@ namespace Auditing
             return IsStarted;
         }
         /// <summary>
-        /// The signature is computed from the fields before binding. Three boolean flags are always
-        /// stored as false.
+        /// The signature is computed from the fields before binding, with the amounts rounded as
+        /// they are stored. Three boolean flags are always stored as false.
         /// </summary>
         internal static void SaveReport(TransactionDetail detail)
         {
-            String _CopySignature = ComputeSignature(detail.Code, detail.Title, detail.Category, detail.CreatedDate, detail.Summary, detail.Gross, detail.Net, detail.Tax, detail.Fee, detail.Balance);
+            String _CopySignature = ComputeSignature(detail.Code, detail.Title, detail.Category, detail.CreatedDate, detail.Summary, Math.Round(detail.Gross, 2), Math.Round(detail.Net, 2), Math.Round(detail.Tax, 2), Math.Round(detail.Fee, 2), Math.Round(detail.Balance, 2));
             FbParameter[] _FbParameters = null;
             // Must equal the array length; the finally block clears this many slots.
             int _NoOfParameters = 19;
@@ -155,8 +156,6 @@ namespace Auditing
             _FbParameters[11] = new FbParameter(StringTable.GetString15(), FbDbType.Boolean);
             _FbParameters[11].Value = false;
             _FbParameters[12] = new FbParameter(StringTable.GetString16(), FbDbType.VarChar);
-            // The signature comes from the unrounded amounts, while the stored amounts below are
-            // rounded to two decimals, so they can differ in their text form.
             _FbParameters[12].Value = _CopySignature;
             _FbParameters[13] = new FbParameter(StringTable.GetString17(), FbDbType.VarChar, 100);
             _FbParameters[13].Value = detail.Reference;
@@ -246,21 +245,21 @@ namespace Auditing
                 _Signature.Append(StringTable.GetString40());
                 _Signature.Append(Extra1);
                 _Signature.Append(StringTable.GetString40());
-                // The date uses a fixed format string so the signed text does not depend on
-                // culture; the decimals below use the current culture's default formatting.
-                _Signature.Append(Extra2.ToString(StringTable.GetString41()));
+                // The date and the decimals are formatted with the invariant culture, so the
+                // signed text does not depend on the current culture.
+                _Signature.Append(Extra2.ToString(StringTable.GetString41(), CultureInfo.InvariantCulture));
                 _Signature.Append(StringTable.GetString40());
                 _Signature.Append(Extra3);
                 _Signature.Append(StringTable.GetString40());
-                _Signature.Append(Extra4);
+                _Signature.Append(Extra4.ToString(CultureInfo.InvariantCulture));
                 _Signature.Append(StringTable.GetString40());
-                _Signature.Append(Extra5);
+                _Signature.Append(Extra5.ToString(CultureInfo.InvariantCulture));
                 _Signature.Append(StringTable.GetString40());
-                _Signature.Append(Extra6);
+                _Signature.Append(Extra6.ToString(CultureInfo.InvariantCulture));
                 _Signature.Append(StringTable.GetString40());
-                _Signature.Append(Extra7);
+                _Signature.Append(Extra7.ToString(CultureInfo.InvariantCulture));
                 _Signature.Append(StringTable.GetString40());
-                _Signature.Append(Extra8);
+                _Signature.Append(Extra8.ToString(CultureInfo.InvariantCulture));
                 // UnicodeEncoding means UTF-16 little-endian, so a verifier must hash the same
                 // bytes.
                 _Bytes = _RSAPKCS1SignatureFormatter.CreateSignature(_SHA1Managed.ComputeHash(new UnicodeEncoding().GetBytes(_Signature.ToString())));
@@ -269,9 +268,8 @@ namespace Auditing
             catch(Exception _Exception)
             {
                 WriteEventLog(_Exception.StackTrace.ToString());
-                // _Bytes is still null if an exception is thrown before signing, and
-                // Convert.ToBase64String throws on null, so the exception leaves this method.
-                return Convert.ToBase64String(_Bytes);
+                // Signing failed, so there is no signature: the report is stored without one.
+                return null;
             }
             finally
             {

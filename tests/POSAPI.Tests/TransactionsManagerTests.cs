@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Threading;
 using Auditing;
 using Xunit;
 
@@ -65,6 +66,22 @@ namespace POSAPI.Tests
             Assert.Equal(new string('x', 8000), Transaction("T11")[4]);
             Assert.Null(Transaction("T10"));
             Assert.Null(Transaction(StringTable.GetString115()));
+        }
+
+        [Fact]
+        public void StoreTransactionSignsTheStoredRowWhateverTheCulture()
+        {
+            Store("T50", 12.345m);
+            WaitForTransaction("T50");
+            Object[] row = Transaction("T50");
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = CultureInfo.GetCultureInfo("de-DE");
+            try
+            {
+                Assert.Equal(row[12], SignedReportSender.ComputeSignature((string)row[0], (string)row[1], (string)row[2], (DateTime)row[3],
+                    (string)row[4], (decimal)row[5], (decimal)row[6], (decimal)row[7], (decimal)row[8], (decimal)row[9]));
+            }
+            finally { Thread.CurrentThread.CurrentCulture = culture; }
         }
 
         [Fact]
