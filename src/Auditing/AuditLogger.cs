@@ -26,7 +26,7 @@ namespace Auditing
         /// </summary>
         static AuditLogger()
         {
-            queue = new Queue();
+            queue = Queue.Synchronized(new Queue());
             LicenseStore.SupportPhone = LicenseStore.GetProductCode();
             LicenseStore.ProductVersion = LicenseStore.BuildSerialKeyOrDefault();
             running = false;
@@ -34,8 +34,8 @@ namespace Auditing
             connection = null;
         }
         /// <summary>
-        /// Producer side; items must be TransactionRecord or the worker's cast throws. Queue is not
-        /// synchronized, so concurrent producers and the worker share it unguarded.
+        /// Producer side; items must be TransactionRecord or the worker's cast throws. The queue is
+        /// synchronized, so producers and the worker may use it at the same time.
         /// </summary>
         public void Enqueue(Object item)
         {
@@ -43,15 +43,18 @@ namespace Auditing
         }
         /// <summary>
         /// Starts the worker only when none is running. After the idle timeout clears running, a
-        /// later call starts a fresh thread.
+        /// later call starts a fresh thread. The queue's lock makes the test and the start one step.
         /// </summary>
         public void Start()
         {
-            if (running.Equals(false))
+            lock (queue.SyncRoot)
             {
-                running = true;
-                worker = new Thread(ProcessQueue);
-                worker.Start();
+                if (running.Equals(false))
+                {
+                    running = true;
+                    worker = new Thread(ProcessQueue);
+                    worker.Start();
+                }
             }
         }
         /// <summary>
@@ -83,14 +86,21 @@ namespace Auditing
                 else
                 {
                     // Idle polling: 60 empty checks at 500 ms each, about 30 seconds, stop the
-                    // worker; any dequeued record resets the count.
+                    // worker; any dequeued record resets the count. Under the lock that Start
+                    // takes, a record still queued keeps the worker running.
                     Thread.Sleep(500);
                     if (t == 60)
                     {
-                        running = false;
-                        // Abort is called on the worker thread itself, so the loop ends here
-                        // rather than by re-testing running.
-                        worker.Abort();
+                        lock (queue.SyncRoot)
+                        {
+                            if (queue.Count == 0)
+                            {
+                                running = false;
+                                // Abort is called on the worker thread itself, so the loop ends
+                                // here rather than by re-testing running.
+                                Thread.CurrentThread.Abort();
+                            }
+                        }
                     }
                     t++;
                 }

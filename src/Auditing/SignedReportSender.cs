@@ -31,7 +31,7 @@ namespace Auditing
         /// </summary>
         static SignedReportSender()
         {
-            queue = new Queue();
+            queue = Queue.Synchronized(new Queue());
             LicenseStore.SupportPhone = LicenseStore.GetProductCode();
             LicenseStore.ProductName = LicenseStore.BuildSerialKey();
             LicenseStore.ActivationCode = LicenseStore.GetStoredId();
@@ -40,7 +40,7 @@ namespace Auditing
             connection = null;
         }
         /// <summary>
-        /// Items must be TransactionDetail or the worker's cast throws; the queue is not
+        /// Items must be TransactionDetail or the worker's cast throws; the queue is
         /// synchronized.
         /// </summary>
         public void Enqueue(Object item)
@@ -49,11 +49,14 @@ namespace Auditing
         }
         public void Start()
         {
-            if (running.Equals(false))
+            lock (queue.SyncRoot)
             {
-                running = true;
-                worker = new Thread(ProcessQueue);
-                worker.Start();
+                if (running.Equals(false))
+                {
+                    running = true;
+                    worker = new Thread(ProcessQueue);
+                    worker.Start();
+                }
             }
         }
         internal static void ProcessQueue()
@@ -74,12 +77,19 @@ namespace Auditing
                 }
                 else
                 {
-                    // About 30 seconds idle, 60 polls at 500 ms, stops the worker.
+                    // About 30 seconds idle, 60 polls at 500 ms, stops the worker. Under the lock
+                    // that Start takes, an item still queued keeps the worker running.
                     Thread.Sleep(500);
                     if (t == 60)
                     {
-                        running = false;
-                        worker.Abort();
+                        lock (queue.SyncRoot)
+                        {
+                            if (queue.Count == 0)
+                            {
+                                running = false;
+                                Thread.CurrentThread.Abort();
+                            }
+                        }
                     }
                     t++;
                 }
