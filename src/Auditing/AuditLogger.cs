@@ -20,15 +20,15 @@ namespace Auditing
         private static Thread worker = null;
         private static FbConnection connection = null;
         /// <summary>
-        /// Runs once before first use: LicenseStore.SupportPhone gates every event-log write, and
-        /// LicenseStore.ProductVersion is used as the Firebird connection string for both save
+        /// Runs once before first use: LicenseStore.TimeLogging gates every event-log write, and
+        /// LicenseStore.EWalletConnectionString is the Firebird connection string for both save
         /// paths.
         /// </summary>
         static AuditLogger()
         {
             queue = Queue.Synchronized(new Queue());
-            LicenseStore.SupportPhone = LicenseStore.GetProductCode();
-            LicenseStore.ProductVersion = LicenseStore.BuildSerialKeyOrDefault();
+            LicenseStore.TimeLogging = LicenseStore.GetTimeLogging();
+            LicenseStore.EWalletConnectionString = LicenseStore.BuildEWalletConnectionString();
             running = false;
             worker = null;
             connection = null;
@@ -144,7 +144,7 @@ namespace Auditing
             _FbParameters[10].Value = record.Notes;
             try
             {
-                using (connection = new FbConnection(LicenseStore.ProductVersion))
+                using (connection = new FbConnection(LicenseStore.EWalletConnectionString))
                 {
                     connection.Open();
                     FbTransaction _FbTransaction = null;
@@ -224,7 +224,7 @@ namespace Auditing
             WriteEventLog(StringTable.GetString64() + record.Description);
             try
             {
-                using (connection = new FbConnection(LicenseStore.ProductVersion))
+                using (connection = new FbConnection(LicenseStore.EWalletConnectionString))
                 {
                     connection.Open();
                     FbTransaction _FbTransaction1 = connection.BeginTransaction();
@@ -266,18 +266,18 @@ namespace Auditing
             }
         }
         /// <summary>
-        /// Writes only when SupportPhone, lowercased, matches a fixed value; otherwise messages are
+        /// Writes only when TimeLogging, lowercased, matches a fixed value; otherwise messages are
         /// dropped. Outside Mono the log is capped at 1024 KB and overwrites old entries.
         /// </summary>
         internal static void WriteEventLog(String EventMessage)
         {
-            if (LicenseStore.SupportPhone.ToLower().Equals(StringTable.GetString42()))
+            if (LicenseStore.TimeLogging.ToLower().Equals(StringTable.GetString42()))
             {
                 using (EventLog _EventLog = new EventLog(StringTable.GetString43()))
                 {
                     _EventLog.Source = StringTable.GetString68();
                     // Mono's EventLog supports neither setting.
-                    if (!LicenseStore.IsTypeAvailable())
+                    if (!LicenseStore.IsRunningOnMono())
                     {
                         _EventLog.MaximumKilobytes = 1024;
                         _EventLog.ModifyOverflowPolicy(OverflowAction.OverwriteAsNeeded, 0);

@@ -8,8 +8,8 @@ using Microsoft.Win32;
 namespace Auditing { 
 
     internal static class LicenseStore {
-        internal static string ProductName;
-        internal static string ProductVersion;
+        internal static string ConnectionString;
+        internal static string EWalletConnectionString;
         internal static string CompanyName;
         internal static string LicenseeName;
         internal static string LicenseKey;
@@ -17,26 +17,28 @@ namespace Auditing {
         internal static int TrialDays;
         internal static string RegistrationDate;
         internal static string UserEmail;
-        internal static string SupportPhone;
+        internal static string TimeLogging;
         internal static string ActivationCode;
-        internal static string SourceDigits;
+        internal static string DongleSerial;
         internal static string EncryptedKey;
         internal static string EncryptedLicense;
         internal static string MachineCode;
 
         /// <summary>
-        /// The CurrentUser hive is used only when the type named by StringTable.GetString69 can be
-        /// loaded; otherwise LocalMachine is used. Every reader below goes through this, so all
-        /// settings come from one hive.
+        /// The CurrentUser hive is used only when running on Mono; otherwise LocalMachine is used.
+        /// Every reader below goes through this, so all settings come from one hive.
         /// </summary>
         internal static Microsoft.Win32.RegistryKey GetRootKey() {
-            if (IsTypeAvailable()) {
+            if (IsRunningOnMono()) {
                 return Microsoft.Win32.Registry.CurrentUser;
             }
             return Microsoft.Win32.Registry.LocalMachine;
         }
 
-        internal static bool IsTypeAvailable() {
+        /// <summary>
+        /// True when the type named by StringTable.GetString69, which only Mono has, can be loaded.
+        /// </summary>
+        internal static bool IsRunningOnMono() {
             System.Type type = Type.GetType(StringTable.GetString69());
             if(type != null) {
                     return true;
@@ -45,9 +47,9 @@ namespace Auditing {
         }
         /// <summary>
         /// This throws if the subkey or any value is missing, because there is no catch. Compare
-        /// BuildSerialKeyOrDefault.
+        /// BuildEWalletConnectionString.
         /// </summary>
-        internal static string BuildSerialKey() {
+        internal static string BuildConnectionString() {
             Microsoft.Win32.RegistryKey registryKey = null;
             try {
                 registryKey = GetRootKey().OpenSubKey(StringTable.GetString70());
@@ -65,10 +67,10 @@ namespace Auditing {
         }
 
         /// <summary>
-        /// This matches BuildSerialKey except that it reads the prefix from value GetString76. Any
-        /// failure returns the GetString77 fallback instead of throwing.
+        /// This matches BuildConnectionString except that it reads the prefix from value
+        /// GetString76. Any failure returns the GetString77 fallback instead of throwing.
         /// </summary>
-        internal static string BuildSerialKeyOrDefault() {
+        internal static string BuildEWalletConnectionString() {
             Microsoft.Win32.RegistryKey registryKey = null;
             try {
                 registryKey = GetRootKey().OpenSubKey(StringTable.GetString70());
@@ -91,7 +93,7 @@ namespace Auditing {
         /// Returns the GetString78 default when the key or value cannot be read. If the key opens
         /// but the value is absent, the result is null, not the default.
         /// </summary>
-        internal static string GetInstallValue() {
+        internal static string GetEWalletHostIP() {
             Microsoft.Win32.RegistryKey registryKey = null;
             string value = StringTable.GetString78();
             try {
@@ -109,9 +111,9 @@ namespace Auditing {
         }
 
         /// <summary>
-        /// Works like GetInstallValue, with GetString80 as the default.
+        /// Works like GetEWalletHostIP, with GetString80 as the default.
         /// </summary>
-        internal static string GetStoredOwner() {
+        internal static string GetEWalletHostPort() {
             Microsoft.Win32.RegistryKey registryKey = null;
             string value = StringTable.GetString80();
             try {
@@ -236,7 +238,7 @@ namespace Auditing {
         /// Builds a connection string from the data source, database, port and decrypted
         /// credentials. Any missing value throws.
         /// </summary>
-        internal static string BuildLicenseInfo() {
+        internal static string BuildConnectionStringFromParts() {
             Microsoft.Win32.RegistryKey registryKey = null;
             try {
                 registryKey = GetRootKey().OpenSubKey(StringTable.GetString70());
@@ -276,7 +278,7 @@ namespace Auditing {
             }
         }
 
-        internal static string GetProductCode() {
+        internal static string GetTimeLogging() {
             Microsoft.Win32.RegistryKey registryKey = null;
             try {
                 registryKey = GetRootKey().OpenSubKey(StringTable.GetString70());
@@ -344,7 +346,7 @@ namespace Auditing {
             return id;
         }
 
-        public static string GetEdition() {
+        public static string GetEMSConfig() {
             Microsoft.Win32.RegistryKey registryKey = null;
             try {
                 registryKey = GetRootKey().OpenSubKey(StringTable.GetString70());
@@ -383,10 +385,10 @@ namespace Auditing {
                     // Each digit is shifted by its position, modulo 10. The first three digits
                     // pick entries from keys; the rest are appended as digits. For example, "2795"
                     // gives keys[2] + keys[8] + keys[1] + "8".
-                    for (int i = 0; i < SourceDigits.Length; i++) {
-                        // A non-digit character, or a null SourceDigits, throws here and is
+                    for (int i = 0; i < DongleSerial.Length; i++) {
+                        // A non-digit character, or a null DongleSerial, throws here and is
                         // caught, which gives null.
-                        int digit = Convert.ToInt32(SourceDigits.Substring(i, 1));
+                        int digit = Convert.ToInt32(DongleSerial.Substring(i, 1));
                         digit = digit + i;
                         digit = digit % 10;
                         if (i < 3) {

@@ -25,15 +25,15 @@ namespace Auditing
         private static Thread worker = null;
         private static FbConnection connection = null;
         /// <summary>
-        /// Sets the shared gate value plus ProductName, used as the connection string, and
-        /// ActivationCode. Both classes write SupportPhone, so whichever initializes last leaves
+        /// Sets the shared gate value plus ConnectionString, the Firebird connection string, and
+        /// ActivationCode. Both classes write TimeLogging, so whichever initializes last leaves
         /// its value there.
         /// </summary>
         static SignedReportSender()
         {
             queue = Queue.Synchronized(new Queue());
-            LicenseStore.SupportPhone = LicenseStore.GetProductCode();
-            LicenseStore.ProductName = LicenseStore.BuildSerialKey();
+            LicenseStore.TimeLogging = LicenseStore.GetTimeLogging();
+            LicenseStore.ConnectionString = LicenseStore.BuildConnectionString();
             LicenseStore.ActivationCode = LicenseStore.GetStoredId();
             running = false;
             worker = null;
@@ -181,7 +181,7 @@ namespace Auditing
             _FbParameters[18].Value = detail.Owner;
             try
             {
-                using (connection = new FbConnection(LicenseStore.ProductName))
+                using (connection = new FbConnection(LicenseStore.ConnectionString))
                 {
                     connection.Open();
                     FbTransaction _FbTransaction = connection.BeginTransaction();
@@ -296,13 +296,13 @@ namespace Auditing
         /// </summary>
         internal static void WriteEventLog(String EventMessage)
         {
-            if (LicenseStore.SupportPhone.ToLower().Equals(StringTable.GetString42()))
+            if (LicenseStore.TimeLogging.ToLower().Equals(StringTable.GetString42()))
             {
                 using (EventLog _EventLog = new EventLog(StringTable.GetString43()))
                 {
                     _EventLog.Source = StringTable.GetString44();
                     // Mono's EventLog supports neither setting.
-                    if (!LicenseStore.IsTypeAvailable())
+                    if (!LicenseStore.IsRunningOnMono())
                     {
                         _EventLog.MaximumKilobytes = 1024;
                         _EventLog.ModifyOverflowPolicy(OverflowAction.OverwriteAsNeeded, 0);

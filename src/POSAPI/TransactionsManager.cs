@@ -37,16 +37,16 @@ namespace POSAPI
             Decimal AmtA, Decimal AmtB, Decimal AmtC)
         {
             APITransactionResult _Result = new APITransactionResult();
-            // The static constructor sets ProductName.
+            // The static constructor sets ConnectionString.
             SignedReportSender _SignedReportSender = SignedReportSender.GetInstance();
-            if (String.Equals(LicenseStore.GetEdition(), StringTable.GetString110(), StringComparison.OrdinalIgnoreCase))
+            if (String.Equals(LicenseStore.GetEMSConfig(), StringTable.GetString110(), StringComparison.OrdinalIgnoreCase))
             {
                 _Result.ErrorMessage = StringTable.GetString111();
                 WriteEventLog(_Result.ErrorMessage);
                 return _Result;
             }
             WriteEventLog(StringTable.GetString112());
-            if (String.IsNullOrEmpty(LicenseStore.ProductName))
+            if (String.IsNullOrEmpty(LicenseStore.ConnectionString))
             {
                 _Result.Succes = false;
                 _Result.ErrorMessage = StringTable.GetString113();
@@ -63,7 +63,7 @@ namespace POSAPI
                 WriteEventLog(StringTable.GetString116());
                 return _Result;
             }
-            LicenseStore.SourceDigits = LicenseStore.ReadDongleSerial();
+            LicenseStore.DongleSerial = LicenseStore.ReadDongleSerial();
             String _RegisterId = LicenseStore.GetMachineCode();
             if (String.IsNullOrEmpty(_RegisterId)) { _RegisterId = StringTable.GetString120(); }
             TransactionDetail _Detail = new TransactionDetail();
@@ -81,7 +81,7 @@ namespace POSAPI
             _Detail.Paid = AmtA;
             _Detail.Due = AmtB;
             _Detail.Change = AmtC;
-            _Detail.Owner = LicenseStore.SourceDigits;
+            _Detail.Owner = LicenseStore.DongleSerial;
             _SignedReportSender.Enqueue(_Detail);
             _SignedReportSender.Start();
             _Result.RegisterId = _RegisterId;
@@ -128,7 +128,7 @@ namespace POSAPI
             _FbParameters[3].Value = TransactionId;
             try
             {
-                ExecuteNonQuery(LicenseStore.ProductName, StringTable.GetString129(), _FbParameters);
+                ExecuteNonQuery(LicenseStore.ConnectionString, StringTable.GetString129(), _FbParameters);
             }
             catch (Exception _Exception)
             {
@@ -142,12 +142,12 @@ namespace POSAPI
 
         public void Init()
         {
-            // The static constructor sets ProductVersion.
+            // The static constructor sets EWalletConnectionString.
             AuditLogger.GetInstance();
             try
             {
-                ExecuteNonQuery(LicenseStore.ProductVersion, StringTable.GetString130());
-                _FbRemoteEvent = new FbRemoteEvent(LicenseStore.ProductVersion);
+                ExecuteNonQuery(LicenseStore.EWalletConnectionString, StringTable.GetString130());
+                _FbRemoteEvent = new FbRemoteEvent(LicenseStore.EWalletConnectionString);
                 _FbRemoteEvent.RemoteEventCounts += RemoteEventCounts;
                 _FbRemoteEvent.Open();
                 _FbRemoteEvent.QueueEvents(new String[] { StringTable.GetString131(), StringTable.GetString132(), StringTable.GetString133() });
@@ -169,7 +169,7 @@ namespace POSAPI
                 foreach (Object[] _Row in SelectBillRequests(StringTable.GetString138()))
                 {
                     String _TableNo = _Row[0].ToString();
-                    ExecuteNonQuery(LicenseStore.ProductVersion, StringTable.GetString139(),
+                    ExecuteNonQuery(LicenseStore.EWalletConnectionString, StringTable.GetString139(),
                         NewParameter(StringTable.GetString62(), StringTable.GetString63()),
                         NewParameter(StringTable.GetString47(), _TableNo),
                         NewParameter(StringTable.GetString140(), StringTable.GetString138()));
@@ -195,7 +195,7 @@ namespace POSAPI
                     _Payment.MYEGPaymentTimeStamp = Convert.ToDateTime(_Row[8]);
                     _Payment.MYEGPaidAmount = Convert.ToDecimal(_Row[9]);
                     _Payment.MYEGPaymentStatus = _Row[10].ToString();
-                    ExecuteNonQuery(LicenseStore.ProductVersion, StringTable.GetString145(),
+                    ExecuteNonQuery(LicenseStore.EWalletConnectionString, StringTable.GetString145(),
                         NewParameter(StringTable.GetString47(), _Payment.TableNo),
                         NewParameter(StringTable.GetString137(), StringTable.GetString144()));
                     lock (_Payments) { _Payments[_Payment.TableNo] = _Payment; }
@@ -225,7 +225,7 @@ namespace POSAPI
         private static List<Object[]> SelectBillRequests(String Status)
         {
             List<Object[]> _Rows = new List<Object[]>();
-            using (FbConnection _FbConnection = new FbConnection(LicenseStore.ProductVersion))
+            using (FbConnection _FbConnection = new FbConnection(LicenseStore.EWalletConnectionString))
             {
                 _FbConnection.Open();
                 FbCommand _FbCommand = new FbCommand(StringTable.GetString136(), _FbConnection);
@@ -273,12 +273,12 @@ namespace POSAPI
         {
             IPAddress _IPAddress = null;
             int _Port = 0;
-            if (!IPAddress.TryParse(LicenseStore.GetInstallValue(), out _IPAddress))
+            if (!IPAddress.TryParse(LicenseStore.GetEWalletHostIP(), out _IPAddress))
             {
                 WriteEventLog(StringTable.GetString152());
                 return;
             }
-            if (!Int32.TryParse(LicenseStore.GetStoredOwner(), out _Port))
+            if (!Int32.TryParse(LicenseStore.GetEWalletHostPort(), out _Port))
             {
                 WriteEventLog(StringTable.GetString153());
                 return;
@@ -357,13 +357,13 @@ namespace POSAPI
         /// </summary>
         internal static void WriteEventLog(String EventMessage)
         {
-            if (LicenseStore.SupportPhone.ToLower().Equals(StringTable.GetString42()))
+            if (LicenseStore.TimeLogging.ToLower().Equals(StringTable.GetString42()))
             {
                 using (EventLog _EventLog = new EventLog(StringTable.GetString43()))
                 {
                     _EventLog.Source = StringTable.GetString163();
                     // Mono's EventLog supports neither setting.
-                    if (!LicenseStore.IsTypeAvailable())
+                    if (!LicenseStore.IsRunningOnMono())
                     {
                         _EventLog.MaximumKilobytes = 1024;
                         _EventLog.ModifyOverflowPolicy(OverflowAction.OverwriteAsNeeded, 0);

@@ -16,14 +16,14 @@ namespace POSAPI.Tests
         [Fact]
         public void MachineCodeMapsTheFirstThreeDigitsToKeysAndShiftsTheRest()
         {
-            LicenseStore.SourceDigits = "2795";
+            LicenseStore.DongleSerial = "2795";
             LicenseStore.MachineCode = null;
             Assert.Equal(StringTable.GetString102() + StringTable.GetString108() + StringTable.GetString101() + "8", LicenseStore.GetMachineCode());
 
-            LicenseStore.SourceDigits = "27x5";
+            LicenseStore.DongleSerial = "27x5";
             LicenseStore.MachineCode = null;
             Assert.Null(LicenseStore.GetMachineCode());
-            LicenseStore.SourceDigits = null;
+            LicenseStore.DongleSerial = null;
             Assert.Null(LicenseStore.GetMachineCode());
         }
 
@@ -46,15 +46,15 @@ namespace POSAPI.Tests
         }
 
         [Fact]
-        public void BuildSerialKeyOrDefaultFallsBackWhenAValueIsMissing()
+        public void BuildEWalletConnectionStringFallsBackWhenAValueIsMissing()
         {
             string login = PosFixture.GetValue(StringTable.GetString71());
             Assert.Equal(PosFixture.GetValue(StringTable.GetString76()) + StringTable.GetString74() + "SYSDBA" + StringTable.GetString75() + "masterkey",
-                LicenseStore.BuildSerialKeyOrDefault());
+                LicenseStore.BuildEWalletConnectionString());
             try
             {
                 PosFixture.SetValue(StringTable.GetString71(), null);
-                Assert.Equal(StringTable.GetString77(), LicenseStore.BuildSerialKeyOrDefault());
+                Assert.Equal(StringTable.GetString77(), LicenseStore.BuildEWalletConnectionString());
             }
             finally
             {
