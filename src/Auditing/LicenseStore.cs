@@ -39,11 +39,7 @@ namespace Auditing {
         /// True when the type named by StringTable.GetString69, which only Mono has, can be loaded.
         /// </summary>
         internal static bool IsRunningOnMono() {
-            System.Type type = Type.GetType(StringTable.GetString69());
-            if(type != null) {
-                    return true;
-            }
-            return false;
+            return Type.GetType(StringTable.GetString69()) != null;
         }
         /// <summary>
         /// This throws if the subkey or any value is missing, because there is no catch. Compare
@@ -56,9 +52,8 @@ namespace Auditing {
                 string user = (string)registryKey.GetValue(StringTable.GetString71());
                 string encPsw = (string)registryKey.GetValue(StringTable.GetString72());
                 // Both credentials go through Decrypt, so each stored value must be Base64 text.
-                string con = (string)registryKey.GetValue(StringTable.GetString73()) + StringTable.GetString74()
+                return (string)registryKey.GetValue(StringTable.GetString73()) + StringTable.GetString74()
                     + Decrypt(user) + StringTable.GetString75() + Decrypt(encPsw);
-                return con;
             } finally {
                 if (registryKey != null) {
                     registryKey.Close();
@@ -76,9 +71,8 @@ namespace Auditing {
                 registryKey = GetRootKey().OpenSubKey(StringTable.GetString70());
                 string user = (string)registryKey.GetValue(StringTable.GetString71());
                 string encPsw = (string)registryKey.GetValue(StringTable.GetString72());
-                string con = (string)registryKey.GetValue(StringTable.GetString76())
+                return (string)registryKey.GetValue(StringTable.GetString76())
                     + StringTable.GetString74() + Decrypt(user) + StringTable.GetString75() + Decrypt(encPsw);
-                return con;
             }
             catch (Exception) {
                 return StringTable.GetString77();
@@ -207,18 +201,16 @@ namespace Auditing {
         /// pair. The decrypted bytes are read as UTF-16 text.
         /// </summary>
         internal static string Decrypt(string encrypted) {
-            RijndaelManaged rijndaelManaged = new System.Security.Cryptography.RijndaelManaged();
+            RijndaelManaged rijndaelManaged = new RijndaelManaged();
 
             rijndaelManaged.Key = Encoding.ASCII.GetBytes("KEY_PLACEHOLDER_0123456789ABCDEF");
             rijndaelManaged.IV = Encoding.ASCII.GetBytes("IV_PLACEHOLDER__");
-            byte[] numArray1 = rijndaelManaged.Key;
-            byte[] numArray2 = rijndaelManaged.IV;
             byte[] buffer = null;
             try {
-                byte[] numArray = Convert.FromBase64String(encrypted);
+                byte[] encryptedBytes = Convert.FromBase64String(encrypted);
                 using (MemoryStream memoryStream = new MemoryStream()) {
-                    using (CryptoStream cryptoStream = new CryptoStream(memoryStream, (new System.Security.Cryptography.RijndaelManaged()).CreateDecryptor(numArray1, numArray2), System.Security.Cryptography.CryptoStreamMode.Write)) {
-                        cryptoStream.Write(numArray, 0, (int)numArray.Length);
+                    using (CryptoStream cryptoStream = new CryptoStream(memoryStream, rijndaelManaged.CreateDecryptor(), CryptoStreamMode.Write)) {
+                        cryptoStream.Write(encryptedBytes, 0, encryptedBytes.Length);
                         // FlushFinalBlock removes the padding. The memory stream is read only
                         // after this, so it holds the complete plaintext.
                         cryptoStream.FlushFinalBlock();
@@ -231,7 +223,7 @@ namespace Auditing {
             }
             catch (System.Exception) {
             }
-            return (new System.Text.UnicodeEncoding()).GetString(buffer);
+            return new UnicodeEncoding().GetString(buffer);
         }
       
         /// <summary>
@@ -319,7 +311,6 @@ namespace Auditing {
 
                 // A 720-byte buffer is passed by reference through obj for the call to fill.
                 Byte[] p = new Byte[720];
-                Object obj = new Object();
                 ushort lpwFM = 0;
                 uint lpdwSeedCode = 0;
                 uint lpdwSN = 0;
@@ -330,11 +321,11 @@ namespace Auditing {
                 SecureDongle.SecureDonglecomClass obClass = new SecureDongle.SecureDonglecomClass();
                 SecureDongle.ISecureDonglecom intf = obClass;
 
-                obj = p;
+                Object obj = p;
                 // Command 1 is sent to the dongle. A return value of 0 means success.
-                ulong rel = intf.SecureDongle((ushort)1, ref lpwFM, ref lpdwSeedCode, ref lpdwSN, ref p1, ref p2, ref p3, ref p4, ref obj);
+                ulong rel = intf.SecureDongle(1, ref lpwFM, ref lpdwSeedCode, ref lpdwSN, ref p1, ref p2, ref p3, ref p4, ref obj);
 
-                if (rel == (ulong)0) {
+                if (rel == 0) {
                     p = (byte[])obj;
                     // A serial number of 0 is treated as "no serial", and the fallback is kept.
                     if(lpdwSN != 0) 
