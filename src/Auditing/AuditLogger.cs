@@ -58,8 +58,8 @@ namespace Auditing
             }
         }
         /// <summary>
-        /// Drains one record at a time. A nonzero ItemCount selects SaveRevision, zero selects
-        /// SaveEntry.
+        /// Drains one record at a time. A nonzero PosPaymentMode selects CloseBill, zero selects
+        /// SaveBill.
         /// </summary>
         internal static void ProcessQueue()
         {
@@ -70,13 +70,13 @@ namespace Auditing
                 {
                     TransactionRecord _Record = null;
                     _Record = (TransactionRecord)queue.Dequeue();
-                    if (_Record.ItemCount != 0)
+                    if (_Record.PosPaymentMode != 0)
                     {
-                        SaveRevision(_Record);
+                        CloseBill(_Record);
                     }
                     else
                     {
-                        SaveEntry(_Record);
+                        SaveBill(_Record);
                     }
                     t = 0;
                     // Waits until the save method's finally block has closed and nulled the shared
@@ -107,41 +107,41 @@ namespace Auditing
             }
         }
         /// <summary>
-        /// Inserts a record. When Reference is set, it first looks up an existing id by Description
-        /// and runs a second command inside one transaction, then always runs a final command with
-        /// an id marker and a fixed value. Failures are logged, not rethrown.
+        /// Inserts a bill. When BillNo is set, it first looks up an existing id by TableNo and runs
+        /// a second command inside one transaction, then always runs a final command with the bill
+        /// request's new status and a fixed value. Failures are logged, not rethrown.
         /// </summary>
-        internal static void SaveEntry(TransactionRecord record)
+        internal static void SaveBill(TransactionRecord record)
         {
-            WriteEventLog(StringTable.GetString45() + record.Description);
+            WriteEventLog(StringTable.GetString45() + record.TableNo);
             FbParameter[] _FbParameters = null;
             // Must equal the array length; the finally loop clears exactly this many slots.
             int _NoOfParameters = 11;
             _FbParameters = new FbParameter[_NoOfParameters];
             _FbParameters[0] = new FbParameter(StringTable.GetString46(), FbDbType.VarChar, 255);
-            _FbParameters[0].Value = record.ReceiptCode;
+            _FbParameters[0].Value = record.BillId;
             _FbParameters[1] = new FbParameter(StringTable.GetString47(), FbDbType.VarChar, 100);
-            _FbParameters[1].Value = record.Description;
+            _FbParameters[1].Value = record.TableNo;
             _FbParameters[2] = new FbParameter(StringTable.GetString48(), FbDbType.VarChar, 100);
-            _FbParameters[2].Value = record.Reference;
+            _FbParameters[2].Value = record.BillNo;
             _FbParameters[3] = new FbParameter(StringTable.GetString49(), FbDbType.TimeStamp);
-            _FbParameters[3].Value = record.TransactionDate;
+            _FbParameters[3].Value = record.BillTimestamp;
             _FbParameters[4] = new FbParameter(StringTable.GetString8(), FbDbType.VarChar, 8000);
-            _FbParameters[4].Value = record.Remarks;
+            _FbParameters[4].Value = record.SalesInfo;
             _FbParameters[5] = new FbParameter(StringTable.GetString9(), FbDbType.Decimal);
             // Money values are rounded to two decimals before binding, e.g. 12.345 becomes 12.34
             // under the default banker's rounding.
-            _FbParameters[5].Value = Math.Round(record.Subtotal, 2);
+            _FbParameters[5].Value = Math.Round(record.SalesAmount, 2);
             _FbParameters[6] = new FbParameter(StringTable.GetString10(), FbDbType.Decimal);
-            _FbParameters[6].Value = Math.Round(record.Tax, 2);
+            _FbParameters[6].Value = Math.Round(record.ServiceTaxAmount, 2);
             _FbParameters[7] = new FbParameter(StringTable.GetString50(), FbDbType.Decimal);
-            _FbParameters[7].Value = Math.Round(record.Discount, 2);
+            _FbParameters[7].Value = Math.Round(record.ServiceChgAmount, 2);
             _FbParameters[8] = new FbParameter(StringTable.GetString51(), FbDbType.Decimal);
-            _FbParameters[8].Value = Math.Round(record.Total, 2);
+            _FbParameters[8].Value = Math.Round(record.SubtotalAmount, 2);
             _FbParameters[9] = new FbParameter(StringTable.GetString52(), FbDbType.Integer);
-            _FbParameters[9].Value = record.ItemCount;
+            _FbParameters[9].Value = record.PosPaymentMode;
             _FbParameters[10] = new FbParameter(StringTable.GetString22(), FbDbType.VarChar);
-            _FbParameters[10].Value = record.Notes;
+            _FbParameters[10].Value = record.DongleId;
             try
             {
                 using (connection = new FbConnection(LicenseStore.EWalletConnectionString))
@@ -150,47 +150,46 @@ namespace Auditing
                     FbTransaction _FbTransaction = null;
                     FbCommand _FbCommand = null;
                     FbParameter _FbParameter = null;
-                    String _EINVID = StringTable.GetString53();
-                    // An empty or null Reference skips the lookup and the first command, and
-                    // switches the id marker to an alternate value.
-                    if (!string.IsNullOrEmpty(record.Reference))
+                    String _Status = StringTable.GetString53();
+                    // An empty or null BillNo skips the lookup and the first command, and
+                    // switches the status to an alternate value.
+                    if (!string.IsNullOrEmpty(record.BillNo))
                     {
                         _FbTransaction = connection.BeginTransaction();
                         _FbCommand = new FbCommand(StringTable.GetString54(), connection, _FbTransaction);
                         _FbParameter = new FbParameter(StringTable.GetString47(), FbDbType.VarChar);
-                        _FbParameter.Value = record.Description;
+                        _FbParameter.Value = record.TableNo;
                         _FbCommand.Parameters.Add(_FbParameter);
                         _FbParameter = new FbParameter(StringTable.GetString52(), FbDbType.Integer);
                         _FbParameter.Value = 0;
                         _FbCommand.Parameters.Add(_FbParameter);
                         FbDataReader _FbDataReader = _FbCommand.ExecuteReader();
-                        // Only the first row is used; with no rows the ReceiptCode from the record
+                        // Only the first row is used; with no rows the BillId from the record
                         // stays in parameter 0.
                         while (_FbDataReader.Read())
                         {
-                            String _TEMPEINVID = _FbDataReader[0].ToString();
-                            _FbParameters[0].Value = _TEMPEINVID;
+                            _FbParameters[0].Value = _FbDataReader[0].ToString();
                             break;
                         }
                         _FbCommand = new FbCommand(StringTable.GetString55(), connection, _FbTransaction);
                         _FbCommand.Parameters.AddRange(_FbParameters);
                         _FbCommand.ExecuteNonQuery();
                         _FbTransaction.Commit();
-                        WriteEventLog(StringTable.GetString56() + record.Description);
+                        WriteEventLog(StringTable.GetString56() + record.TableNo);
                     }
                     else
                     {
-                        _EINVID = StringTable.GetString57();
-                        WriteEventLog(StringTable.GetString58() + record.Description + StringTable.GetString59() + record.Remarks);
+                        _Status = StringTable.GetString57();
+                        WriteEventLog(StringTable.GetString58() + record.TableNo + StringTable.GetString59() + record.SalesInfo);
                     }
                     // Second transaction on the same connection; it runs on both branches.
                     _FbTransaction = connection.BeginTransaction();
                     _FbCommand = new FbCommand(StringTable.GetString60(), connection, _FbTransaction);
                     _FbParameter = new FbParameter(StringTable.GetString47(), FbDbType.VarChar);
-                    _FbParameter.Value = record.Description;
+                    _FbParameter.Value = record.TableNo;
                     _FbCommand.Parameters.Add(_FbParameter);
                     _FbParameter = new FbParameter(StringTable.GetString61(), FbDbType.VarChar);
-                    _FbParameter.Value = _EINVID;
+                    _FbParameter.Value = _Status;
                     _FbCommand.Parameters.Add(_FbParameter);
                     _FbParameter = new FbParameter(StringTable.GetString62(), FbDbType.VarChar);
                     _FbParameter.Value = StringTable.GetString63();
@@ -216,12 +215,12 @@ namespace Auditing
             }
         }
         /// <summary>
-        /// Updates the item count on the entry found by Description. With no match, it only logs
+        /// Updates the POS payment mode on the bill found by TableNo. With no match, it only logs
         /// and leaves the transaction uncommitted.
         /// </summary>
-        internal static void SaveRevision(TransactionRecord record)
+        internal static void CloseBill(TransactionRecord record)
         {
-            WriteEventLog(StringTable.GetString64() + record.Description);
+            WriteEventLog(StringTable.GetString64() + record.TableNo);
             try
             {
                 using (connection = new FbConnection(LicenseStore.EWalletConnectionString))
@@ -230,7 +229,7 @@ namespace Auditing
                     FbTransaction _FbTransaction1 = connection.BeginTransaction();
                     FbCommand _FbCommand = new FbCommand(StringTable.GetString54(), connection, _FbTransaction1);
                     FbParameter _FbParameter = new FbParameter(StringTable.GetString47(), FbDbType.VarChar);
-                    _FbParameter.Value = record.Description;
+                    _FbParameter.Value = record.TableNo;
                     _FbCommand.Parameters.Add(_FbParameter);
                     _FbParameter = new FbParameter(StringTable.GetString52(), FbDbType.Integer);
                     _FbParameter.Value = 0;
@@ -245,14 +244,14 @@ namespace Auditing
                         _FbParameters[0] = new FbParameter(StringTable.GetString46(), FbDbType.VarChar, 255);
                         _FbParameters[0].Value = _FbDataReader[0].ToString();
                         _FbParameters[1] = new FbParameter(StringTable.GetString52(), FbDbType.Integer);
-                        _FbParameters[1].Value = record.ItemCount;
+                        _FbParameters[1].Value = record.PosPaymentMode;
                         _FbCommand = new FbCommand(StringTable.GetString65(), connection, _FbTransaction1);
                         _FbCommand.Parameters.AddRange(_FbParameters);
                         _FbCommand.ExecuteNonQuery();
                         _FbTransaction1.Commit();
-                        WriteEventLog(StringTable.GetString66() + record.Description);
+                        WriteEventLog(StringTable.GetString66() + record.TableNo);
                     }
-                    else { WriteEventLog(StringTable.GetString67() + record.Description); }
+                    else { WriteEventLog(StringTable.GetString67() + record.TableNo); }
                 }
             }
             catch (Exception _Exception)

@@ -136,49 +136,49 @@ namespace Auditing
         /// </summary>
         internal static void SaveReport(TransactionDetail detail)
         {
-            String _CopySignature = ComputeSignature(detail.Code, detail.Title, detail.Category, detail.CreatedDate, detail.Summary, Math.Round(detail.Gross, 2), Math.Round(detail.Net, 2), Math.Round(detail.Tax, 2), Math.Round(detail.Fee, 2), Math.Round(detail.Balance, 2));
+            String _Signature = ComputeSignature(detail.TransactionId, detail.RetailId, detail.ReceiptNumber, detail.TransactionTimestamp, detail.SalesInfo, Math.Round(detail.SalesAmount, 2), Math.Round(detail.ServiceTaxAmount, 2), Math.Round(detail.SalesTaxAmount, 2), Math.Round(detail.BillDiscountAmount, 2), Math.Round(detail.OtherCharges, 2));
             FbParameter[] _FbParameters = null;
             // Must equal the array length; the finally block clears this many slots.
             int _NoOfParameters = 19;
             _FbParameters = new FbParameter[_NoOfParameters];
             _FbParameters[0] = new FbParameter(StringTable.GetString4(), FbDbType.VarChar, 100);
-            _FbParameters[0].Value = detail.Code;
+            _FbParameters[0].Value = detail.TransactionId;
             _FbParameters[1] = new FbParameter(StringTable.GetString5(), FbDbType.VarChar);
-            _FbParameters[1].Value = detail.Title;
+            _FbParameters[1].Value = detail.RetailId;
             _FbParameters[2] = new FbParameter(StringTable.GetString6(), FbDbType.VarChar);
-            _FbParameters[2].Value = detail.Category;
+            _FbParameters[2].Value = detail.ReceiptNumber;
             _FbParameters[3] = new FbParameter(StringTable.GetString7(), FbDbType.TimeStamp);
-            _FbParameters[3].Value = detail.CreatedDate;
+            _FbParameters[3].Value = detail.TransactionTimestamp;
             _FbParameters[4] = new FbParameter(StringTable.GetString8(), FbDbType.VarChar, 8000);
-            _FbParameters[4].Value = detail.Summary;
+            _FbParameters[4].Value = detail.SalesInfo;
             _FbParameters[5] = new FbParameter(StringTable.GetString9(), FbDbType.Decimal);
-            _FbParameters[5].Value = Math.Round(detail.Gross, 2);
+            _FbParameters[5].Value = Math.Round(detail.SalesAmount, 2);
             _FbParameters[6] = new FbParameter(StringTable.GetString10(), FbDbType.Decimal);
-            _FbParameters[6].Value = Math.Round(detail.Net, 2);
+            _FbParameters[6].Value = Math.Round(detail.ServiceTaxAmount, 2);
             _FbParameters[7] = new FbParameter(StringTable.GetString11(), FbDbType.Decimal);
-            _FbParameters[7].Value = Math.Round(detail.Tax, 2);
+            _FbParameters[7].Value = Math.Round(detail.SalesTaxAmount, 2);
             _FbParameters[8] = new FbParameter(StringTable.GetString12(), FbDbType.Decimal);
-            _FbParameters[8].Value = Math.Round(detail.Fee, 2);
+            _FbParameters[8].Value = Math.Round(detail.BillDiscountAmount, 2);
             _FbParameters[9] = new FbParameter(StringTable.GetString13(), FbDbType.Decimal);
-            _FbParameters[9].Value = Math.Round(detail.Balance, 2);
+            _FbParameters[9].Value = Math.Round(detail.OtherCharges, 2);
             _FbParameters[10] = new FbParameter(StringTable.GetString14(), FbDbType.Boolean);
             _FbParameters[10].Value = false;
             _FbParameters[11] = new FbParameter(StringTable.GetString15(), FbDbType.Boolean);
             _FbParameters[11].Value = false;
             _FbParameters[12] = new FbParameter(StringTable.GetString16(), FbDbType.VarChar);
-            _FbParameters[12].Value = _CopySignature;
+            _FbParameters[12].Value = _Signature;
             _FbParameters[13] = new FbParameter(StringTable.GetString17(), FbDbType.VarChar, 100);
-            _FbParameters[13].Value = detail.Reference;
+            _FbParameters[13].Value = detail.RegisterId;
             _FbParameters[14] = new FbParameter(StringTable.GetString18(), FbDbType.Decimal);
-            _FbParameters[14].Value = Math.Round(detail.Paid, 2);
+            _FbParameters[14].Value = Math.Round(detail.AmtA, 2);
             _FbParameters[15] = new FbParameter(StringTable.GetString19(), FbDbType.Decimal);
-            _FbParameters[15].Value = Math.Round(detail.Due, 2);
+            _FbParameters[15].Value = Math.Round(detail.AmtB, 2);
             _FbParameters[16] = new FbParameter(StringTable.GetString20(), FbDbType.Decimal);
-            _FbParameters[16].Value = Math.Round(detail.Change, 2);
+            _FbParameters[16].Value = Math.Round(detail.AmtC, 2);
             _FbParameters[17] = new FbParameter(StringTable.GetString21(), FbDbType.Boolean);
             _FbParameters[17].Value = false;
             _FbParameters[18] = new FbParameter(StringTable.GetString22(), FbDbType.VarChar);
-            _FbParameters[18].Value = detail.Owner;
+            _FbParameters[18].Value = detail.DongleId;
             try
             {
                 using (connection = new FbConnection(LicenseStore.ConnectionString))
@@ -220,7 +220,7 @@ namespace Auditing
         /// RSA PKCS#1 signature over a separator-joined string of ten fields, hashed with SHA-1
         /// over UTF-16 bytes and returned as Base64.
         /// </summary>
-        internal static String ComputeSignature(String EINVCode, String EINVID, String Extra1, DateTime Extra2, String Extra3, Decimal Extra4, Decimal Extra5, Decimal Extra6, Decimal Extra7, Decimal Extra8)
+        internal static String ComputeSignature(String TransactionId, String RetailId, String ReceiptNumber, DateTime TransactionTimestamp, String SalesInfo, Decimal SalesAmount, Decimal ServiceTaxAmount, Decimal SalesTaxAmount, Decimal BillDiscountAmount, Decimal OtherCharges)
         {
             RSACryptoServiceProvider _RSACryptoServiceProvider = null;
             RSAPKCS1SignatureFormatter _RSAPKCS1SignatureFormatter = null;
@@ -249,27 +249,27 @@ namespace Auditing
                 _RSAPKCS1SignatureFormatter.SetHashAlgorithm(StringTable.GetString39());
                 _SHA1Managed = new SHA1Managed();
                 _Signature = new StringBuilder();
-                _Signature.Append(EINVCode);
+                _Signature.Append(TransactionId);
                 _Signature.Append(StringTable.GetString40());
-                _Signature.Append(EINVID);
+                _Signature.Append(RetailId);
                 _Signature.Append(StringTable.GetString40());
-                _Signature.Append(Extra1);
+                _Signature.Append(ReceiptNumber);
                 _Signature.Append(StringTable.GetString40());
                 // The date and the decimals are formatted with the invariant culture, so the
                 // signed text does not depend on the current culture.
-                _Signature.Append(Extra2.ToString(StringTable.GetString41(), CultureInfo.InvariantCulture));
+                _Signature.Append(TransactionTimestamp.ToString(StringTable.GetString41(), CultureInfo.InvariantCulture));
                 _Signature.Append(StringTable.GetString40());
-                _Signature.Append(Extra3);
+                _Signature.Append(SalesInfo);
                 _Signature.Append(StringTable.GetString40());
-                _Signature.Append(Extra4.ToString(CultureInfo.InvariantCulture));
+                _Signature.Append(SalesAmount.ToString(CultureInfo.InvariantCulture));
                 _Signature.Append(StringTable.GetString40());
-                _Signature.Append(Extra5.ToString(CultureInfo.InvariantCulture));
+                _Signature.Append(ServiceTaxAmount.ToString(CultureInfo.InvariantCulture));
                 _Signature.Append(StringTable.GetString40());
-                _Signature.Append(Extra6.ToString(CultureInfo.InvariantCulture));
+                _Signature.Append(SalesTaxAmount.ToString(CultureInfo.InvariantCulture));
                 _Signature.Append(StringTable.GetString40());
-                _Signature.Append(Extra7.ToString(CultureInfo.InvariantCulture));
+                _Signature.Append(BillDiscountAmount.ToString(CultureInfo.InvariantCulture));
                 _Signature.Append(StringTable.GetString40());
-                _Signature.Append(Extra8.ToString(CultureInfo.InvariantCulture));
+                _Signature.Append(OtherCharges.ToString(CultureInfo.InvariantCulture));
                 // UnicodeEncoding means UTF-16 little-endian, so a verifier must hash the same
                 // bytes.
                 _Bytes = _RSAPKCS1SignatureFormatter.CreateSignature(_SHA1Managed.ComputeHash(new UnicodeEncoding().GetBytes(_Signature.ToString())));

@@ -2,41 +2,41 @@ using System;
 
 namespace Auditing {
    /// <summary>
-   /// Holds the header totals of one transaction. No rule in this type links Subtotal, Tax,
-   /// Discount and Total.
+   /// Holds one table bill. No rule in this type links SalesAmount, ServiceTaxAmount,
+   /// ServiceChgAmount and SubtotalAmount.
    /// </summary>
    class TransactionRecord {
-        public string ReceiptCode;
-        public string Description;
-        public string Reference;
-        public DateTime TransactionDate;
-        public string Remarks;
-        public decimal Subtotal;
-        public decimal Tax;
-        public decimal Discount;
-        public decimal Total;
-        public int ItemCount;
-        public string Notes;
+        public string BillId;
+        public string TableNo;
+        public string BillNo;
+        public DateTime BillTimestamp;
+        public string SalesInfo;
+        public decimal SalesAmount;
+        public decimal ServiceTaxAmount;
+        public decimal ServiceChgAmount;
+        public decimal SubtotalAmount;
+        public int PosPaymentMode;
+        public string DongleId;
     }
     /// <summary>
-    /// Holds the amounts for one transaction detail. Paid, Due and Change are stored as given;
-    /// nothing here derives them.
+    /// Holds one sales transaction. AmtA, AmtB and AmtC are stored as given; nothing here
+    /// derives them.
     /// </summary>
     class TransactionDetail {
-        public string Code;
-        public string Title;
-        public string Category;
-        public DateTime CreatedDate;
-        public string Summary;
-        public string Reference;
-        public decimal Gross;
-        public decimal Net;
-        public decimal Tax;
-        public decimal Fee;
-        public decimal Balance;
-        public decimal Paid;
-        public decimal Due;
-        public decimal Change;
-        public string Owner;
+        public string TransactionId;
+        public string RetailId;
+        public string ReceiptNumber;
+        public DateTime TransactionTimestamp;
+        public string SalesInfo;
+        public string RegisterId;
+        public decimal SalesAmount;
+        public decimal ServiceTaxAmount;
+        public decimal SalesTaxAmount;
+        public decimal BillDiscountAmount;
+        public decimal OtherCharges;
+        public decimal AmtA;
+        public decimal AmtB;
+        public decimal AmtC;
+        public string DongleId;
     }
 }
