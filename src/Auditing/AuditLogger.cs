@@ -49,7 +49,7 @@ namespace Auditing
         {
             lock (queue.SyncRoot)
             {
-                if (running.Equals(false))
+                if (!running)
                 {
                     running = true;
                     worker = new Thread(ProcessQueue);
@@ -68,8 +68,7 @@ namespace Auditing
             {
                 if (queue.Count > 0)
                 {
-                    TransactionRecord _Record = null;
-                    _Record = (TransactionRecord)queue.Dequeue();
+                    TransactionRecord _Record = (TransactionRecord)queue.Dequeue();
                     if (_Record.PosPaymentMode != 0)
                     {
                         CloseBill(_Record);

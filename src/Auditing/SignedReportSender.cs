@@ -51,7 +51,7 @@ namespace Auditing
         {
             lock (queue.SyncRoot)
             {
-                if (running.Equals(false))
+                if (!running)
                 {
                     running = true;
                     worker = new Thread(ProcessQueue);
@@ -66,8 +66,7 @@ namespace Auditing
             {
                 if (queue.Count > 0)
                 {
-                    TransactionDetail _Detail = null;
-                    _Detail = (TransactionDetail)queue.Dequeue();
+                    TransactionDetail _Detail = (TransactionDetail)queue.Dequeue();
                     // Required services are checked before each save, not once at startup.
                     CheckServices();
                     SaveReport(_Detail);
@@ -277,7 +276,7 @@ namespace Auditing
             }
             catch(Exception _Exception)
             {
-                WriteEventLog(_Exception.StackTrace.ToString());
+                WriteEventLog(_Exception.StackTrace);
                 // Signing failed, so there is no signature: the report is stored without one.
                 return null;
             }
