@@ -12,7 +12,7 @@ namespace POSAPI
     public interface ITransactionsEvents
     {
         void BillRequestEvent(String tableNo);
-        void PaymentUpdateEvent(APIPaymentResult tableNo);    
+        void PaymentUpdateEvent(APIPaymentResult payment);    
         void PaymentInProgressEvent(String tableNo);
     }
 }

@@ -11,7 +11,7 @@ using FirebirdSql.Data.FirebirdClient;
 namespace POSAPI
 {
     public delegate void BillRequestEventHandler(String tableNo);
-    public delegate void PaymentUpdateEventHandler(APIPaymentResult tableNo);
+    public delegate void PaymentUpdateEventHandler(APIPaymentResult payment);
     public delegate void PaymentInProgressEventHandler(String tableNo);
 
     /// <summary>
