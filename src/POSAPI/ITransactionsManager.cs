@@ -1,9 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 
-using FirebirdSql.Data.FirebirdClient;
-using System.Data.OleDb;
-using System.Windows.Forms;
 
 
 namespace POSAPI
