@@ -16,7 +16,7 @@ namespace POSAPI.Tests
         [Fact]
         public void MachineCodeMapsTheFirstThreeDigitsToKeysAndShiftsTheRest()
         {
-            LicenseStore.DongleSerial = "2795";
+            LicenseStore.DongleSerial = PosFixture.DongleSerial;
             LicenseStore.MachineCode = null;
             Assert.Equal(StringTable.GetString102() + StringTable.GetString108() + StringTable.GetString101() + "8", LicenseStore.GetMachineCode());
 
